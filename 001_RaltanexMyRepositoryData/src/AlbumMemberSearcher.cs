@@ -94,25 +94,25 @@ namespace Raltanex.MyRepositoryData
 				{
 					switch((IntegratedPropertyEnum)criterium.Property)
 					{
-						case IntegratedPropertyEnum.AlbumCategory:
+						case IntegratedPropertyEnum.Category:
 							AlbumItem album = clientHelper.GetAlbumById(albumMember.AlbumId);
 							CategoryItem category = clientHelper.GetCategoryById(album.CategoryId);
 
 							property = category.Id;
 							break;
-						case IntegratedPropertyEnum.Author:
+						case IntegratedPropertyEnum.CreatedBy:
 							SetHistory(albumMember, ref history);
 
 							// Takes the user of the first history entry, so the history must not
 							// be empty.
 							property = history[0].UserId;
 							break;
-						case IntegratedPropertyEnum.DateAdded:
+						case IntegratedPropertyEnum.DateOfInsertToSystem:
 							SetHistory(albumMember, ref history);
 
 							property = albumMember.GetDateOfInsertToSystem(history);
 							break;
-						case IntegratedPropertyEnum.TimeAdded:
+						case IntegratedPropertyEnum.DateOfLastUpdate:
 							SetHistory(albumMember, ref history);
 
 							property = albumMember.GetTimeStamp(history);
@@ -122,12 +122,12 @@ namespace Raltanex.MyRepositoryData
 
 							property = albumMember.GetHasVoiceComment(history);
 							break;
-						case IntegratedPropertyEnum.Version:
+						case IntegratedPropertyEnum.LastVersionNumber:
 							SetHistory(albumMember, ref history);
 
 							property = albumMember.GetLastVersionNumber(history);
 							break;
-						case IntegratedPropertyEnum.Filename:
+						case IntegratedPropertyEnum.Name:
 							property = albumMember.Name;
 							break;
 						case IntegratedPropertyEnum.FileSize:
@@ -149,11 +149,11 @@ namespace Raltanex.MyRepositoryData
 						if (Negate(!property.ToString().Contains(criterium.Value.ToString()), doOR))
 							return doOR;
 						break;
-					case SearchOperatorEnum.DoesNotContain:
+					case SearchOperatorEnum.NotContains:
 						if (Negate(property.ToString().Contains(criterium.Value.ToString()), doOR))  //positive => negate => doOR
 							return doOR;
 						break;
-					case SearchOperatorEnum.StartsWith:
+					case SearchOperatorEnum.StarstWith:
 						if (Negate(!property.ToString().StartsWith(criterium.Value.ToString()), doOR))
 							return doOR;
 						break;					
@@ -209,7 +209,7 @@ namespace Raltanex.MyRepositoryData
 							return doOR;
 
 						break;
-					 case SearchOperatorEnum.Greater:
+					 case SearchOperatorEnum.GreaterThan:
 						// String order uses the culture-sensitive CompareTo.
 						if (property is string && Negate((property.ToString().CompareTo(criterium.Value.ToString()) <= 0), doOR))
 							return doOR;
@@ -229,7 +229,7 @@ namespace Raltanex.MyRepositoryData
 						if (property is uint && Negate(((uint)property <= (uint)criterium.Value), doOR))
 							return doOR;
 						break;
-					case SearchOperatorEnum.Less:
+					case SearchOperatorEnum.LessThan:
 						if (property is string && Negate((property.ToString().CompareTo(criterium.Value.ToString()) >= 0), doOR))
 							return doOR;
 						 
@@ -249,7 +249,7 @@ namespace Raltanex.MyRepositoryData
 							return doOR;
 						
 						break;
-					case SearchOperatorEnum.GreaterOrEqual:
+					case SearchOperatorEnum.GreaterThanOrEqual:
 						if (property is string && Negate((property.ToString().CompareTo(criterium.Value.ToString()) < 0), doOR))
 							return doOR;
 
@@ -268,7 +268,7 @@ namespace Raltanex.MyRepositoryData
 						if (property is uint && Negate(((uint)property < (uint)criterium.Value), doOR))
 							return doOR;
 						break;
-					case SearchOperatorEnum.LessOrEqual:
+					case SearchOperatorEnum.LessThanOrEqual:
 						if (property is string && Negate((property.ToString().CompareTo(criterium.Value.ToString()) > 0), doOR))
 							return doOR;
 						 

@@ -66,6 +66,7 @@ namespace MyRepositoryNetwork
         /// Placed after the server reply codes rather than beside the other album updates, so
         /// earlier values keep their numbers.
         /// </summary>
-        UpdateAlbum
+        UpdateAlbum,
+        GetServerMessage
     }
 }

@@ -276,7 +276,7 @@ namespace MyRepositoryServerConfig
             UserDetail userDetail = new UserDetail();
             if (userDetail.ShowDialog(this) == DialogResult.OK)
             {
-                netClient.SendDataCommand(MptCommandsEnum.AddUser, ArrayTools.BinarySerializeObject(userDetail.UserItem));
+                netClient.SendDataCommand(MptCommandsEnum.InsertUser, ArrayTools.BinarySerializeObject(userDetail.UserItem));
                 CheckForServerPublicError(netClient.Receive());
             }
             ReloadUsers();
@@ -289,7 +289,7 @@ namespace MyRepositoryServerConfig
             UserDetail userDetail = new UserDetail(listBoxUsers.SelectedItem as UserItem, true);
             if (userDetail.ShowDialog(this) == DialogResult.OK)
             {
-                netClient.SendDataCommand(MptCommandsEnum.ModifyUser, ArrayTools.BinarySerializeObject(new GenericDuoCBO<UserItem, bool>(userDetail.UserItem, userDetail.ChangePassword)));
+                netClient.SendDataCommand(MptCommandsEnum.UpdateUserAsAdministrator, ArrayTools.BinarySerializeObject(new GenericDuoCBO<UserItem, bool>(userDetail.UserItem, userDetail.ChangePassword)));
                 NetDataObject netDataObject = netClient.Receive();
                 UserItem modifiedUser = (UserItem)ArrayTools.BinaryDeserializeObject(CheckForServerPublicError(netDataObject).ByteData);
             }
@@ -494,7 +494,7 @@ namespace MyRepositoryServerConfig
         {
             if (netClient.Connected)
             {
-                this.netClient.SendCommand(MptCommandsEnum.GetIndexesNameAndCount);
+                this.netClient.SendCommand(MptCommandsEnum.GetFullTextKeys);
                 NetDataObject netDataObject = CheckForServerPublicError(this.netClient.Receive());
                 bsIndexes.DataSource = new ExtendedList<GenericDuoCBO<string, byte>>((List<GenericDuoCBO<string, byte>>)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData));
                 this.dataGridViewIndexes.Sort(this.dataGridViewIndexes.Columns[0], ListSortDirection.Descending);
@@ -520,7 +520,7 @@ namespace MyRepositoryServerConfig
 
             List<string> keysToRemove = dataGridViewIndexes.SelectedRows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value.ToString()).ToList();
 
-            this.netClient.SendDataCommand(MptCommandsEnum.RemoveIndexes, ArrayTools.BinarySerializeObject(keysToRemove));
+            this.netClient.SendDataCommand(MptCommandsEnum.RemoveFullTextKeys, ArrayTools.BinarySerializeObject(keysToRemove));
             NetDataObject netDataObject = CheckForServerPublicError(this.netClient.Receive());
             MessageBoxUtils.InfoOk(Raltanex.MyRepositoryServerConfig.Properties.Resources.IndexRemoved);
             this.tsBtnReloadIndexes_Click(this, null);

@@ -79,7 +79,7 @@ namespace Common.CBO
             short lastversion = 0;
             foreach (HistoryItem his in history)
             {
-                if (his.OperationType == HistoryOperationTypeEnum.Insert
+                if (his.OperationType == HistoryOperationTypeEnum.InsertFile
                     || his.OperationType == HistoryOperationTypeEnum.InsertVersion
                     || his.OperationType == HistoryOperationTypeEnum.ResizeImage
                     || his.OperationType == HistoryOperationTypeEnum.RotateFlipImage

@@ -41,7 +41,7 @@ namespace Common.CBO
 
             FileLength = fi.Length;
 
-            if (Media.GetMediaType(fileName) != Enums.MediaType.Image)
+            if (Media.GetMediaType(fileName) != MediaType.Image)
             {
                 return;
             }

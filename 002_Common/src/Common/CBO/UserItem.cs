@@ -137,7 +137,7 @@ namespace Common.CBO
             // Keys must be boxed UInt16 values, since a key of another numeric type does not
             // match.
             if (allUsers.Contains(userId))
-                return (allUsers[userId] as UserItem);
+                return (allUsers[(object)userId] as UserItem);
 
             // Create UserItem representing an user who is deleted but as originaly did something on Raltanex.
             UserItem deletedUser = new UserItem(Resources.T006);
