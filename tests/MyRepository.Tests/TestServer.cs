@@ -5,12 +5,16 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Collections.Specialized;
 using Common.CBO;
+using Raltanex.MyRepositoryData;
 using MyRepositoryNetwork;
 using Raltanex.MyRepositoryServerLogic;
 using Raltanex.Utils.Exceptions;
 using Utils;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MyRepository.Tests
 {
@@ -25,8 +29,11 @@ namespace MyRepository.Tests
         public ServerLogic Logic { get; private set; }
         public EventLog Log { get; private set; }
 
-        public TestServer()
+        private readonly int maxSearchResults;
+
+        public TestServer(int maxSearchResults = 5000)
         {
+            this.maxSearchResults = maxSearchResults;
             Folder = Path.Combine(Path.GetTempPath(), "MyRepositoryTest" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Folder, "ServerPlugins"));
             File.Copy(typeof(TestServer).Assembly.Location, Path.Combine(Folder, "ServerPlugins", "TestPlugins.dll"));
@@ -44,7 +51,7 @@ namespace MyRepository.Tests
             Port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             Logic = new ServerLogic(Log);
-            Logic.StartService(Path.Combine(Folder, "Repository"), Port, 100000, 5000, Path.Combine(Folder, "ServerPlugins"));
+            Logic.StartService(Path.Combine(Folder, "Repository"), Port, 100000, maxSearchResults, Path.Combine(Folder, "ServerPlugins"));
         }
 
         public static byte[] Hash(string password)
@@ -76,19 +83,52 @@ namespace MyRepository.Tests
 
         public static object Reply(NetDataObject reply)
         {
+            byte[] data = CheckReply(reply);
+            return data == null ? null : ArrayTools.BinaryDeserializeObject(data);
+        }
+
+        /// <summary>
+        /// The reply's bytes; a refusal throws NoticeException with the server's message.
+        /// </summary>
+        public static byte[] CheckReply(NetDataObject reply)
+        {
             if (reply.Command == MptCommandsEnum.ServerPublicError)
                 throw new NoticeException((string)ArrayTools.BinaryDeserializeObject(reply.ByteData));
             Assert.Equal(MptCommandsEnum.ServerResponse, reply.Command);
-            return reply.ByteData == null ? null : ArrayTools.BinaryDeserializeObject(reply.ByteData);
+            return reply.ByteData;
         }
 
         public static byte[] CallRaw(TcpNetClient client, MptCommandsEnum command, byte[] request)
         {
             client.SendDataCommand(command, request);
-            NetDataObject reply = client.Receive();
-            if (reply.Command == MptCommandsEnum.ServerPublicError)
-                throw new NoticeException((string)ArrayTools.BinaryDeserializeObject(reply.ByteData));
-            return reply.ByteData;
+            return CheckReply(client.Receive());
+        }
+
+        public static AlbumMember CallMember(TcpNetClient client, MptCommandsEnum command, object request)
+        {
+            return AlbumMembersCache.BinaryDeserializeAlbumMember(CallRaw(client, command, ArrayTools.BinarySerializeObject(request)));
+        }
+
+        public static AlbumMember InsertDocument(TcpNetClient client, uint albumId, string fileName, string name)
+        {
+            client.SendDataCommand(MptCommandsEnum.InsertAlbumMember, AlbumMembersCache.BinarySerializeAlbumMember(new AlbumMember(name, albumId)));
+            client.SendFile(fileName, null);
+            return AlbumMembersCache.BinaryDeserializeAlbumMember(CheckReply(client.Receive()));
+        }
+
+        public static OrderedDictionary Members(byte[] data)
+        {
+            return AlbumMembersCache.BinaryDeserializeAlbumMembers(data);
+        }
+
+        /// <summary>
+        /// Asks for a file and returns its bytes; none when the server has no such file.
+        /// </summary>
+        public byte[] GetFile(TcpNetClient client, MptCommandsEnum command, object request)
+        {
+            client.SendDataCommand(command, ArrayTools.BinarySerializeObject(request));
+            string fileName = Path.Combine(Folder, Guid.NewGuid().ToString("N"));
+            return client.ReceiveFile(null, fileName) == 0 ? new byte[0] : File.ReadAllBytes(fileName);
         }
 
         public void Stop()
