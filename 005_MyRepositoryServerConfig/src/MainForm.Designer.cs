@@ -574,6 +574,7 @@ namespace MyRepositoryServerConfig
             // 
             // bsIndexes
             // 
+            this.bsIndexes.DataSource = typeof(Utils.GenericDuoCBO<string, byte>);
             this.bsIndexes.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.bsIndexes_ListChanged);
             // 
             // toolStripIndexes
