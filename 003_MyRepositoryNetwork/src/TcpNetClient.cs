@@ -169,8 +169,8 @@ namespace MyRepositoryNetwork
                     while (sendedLength < lengthOfStream)
                     {
                         readedLength = lengthOfStream - sendedLength;
-                        if (readedLength > tcpClient.SendBufferSize)
-                            readedLength = (UInt32)tcpClient.SendBufferSize;
+                        if (readedLength > sendBuffer.Length)
+                            readedLength = (UInt32)sendBuffer.Length;
                         streamToSend.Read(sendBuffer, 0, (int)readedLength);
                         networkStream.Write(sendBuffer, 0, (int)readedLength);
                         sendedLength += readedLength;
@@ -284,13 +284,13 @@ namespace MyRepositoryNetwork
                 {
                     while (bytesRecieved < recievedDataLength)
                     {
-                        if ((recievedDataLength - bytesRecieved) < tcpClient.Client.ReceiveBufferSize)
+                        if ((recievedDataLength - bytesRecieved) < byteResult.Length)
                         {
                             readbytes = networkStream.Read(byteResult, 0, (int)(recievedDataLength - bytesRecieved));
                         }
                         else
                         {
-                            readbytes = networkStream.Read(byteResult, 0, tcpClient.Client.ReceiveBufferSize);
+                            readbytes = networkStream.Read(byteResult, 0, byteResult.Length);
                         }
                         bytesRecieved += readbytes;
                         if (progressControl != null)

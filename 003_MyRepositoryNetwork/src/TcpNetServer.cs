@@ -79,6 +79,7 @@ namespace MyRepositoryNetwork
             listenThread = null;
             tcpListener = null;
 
+            lock (clientContainer)
             while (clientContainer.Count > 0)
             {
                 Thread tr = ((GenericTrio<TcpClient, Thread,UserItem>)clientContainer[0]).SecondObject;
@@ -93,7 +94,9 @@ namespace MyRepositoryNetwork
 
         private void StopClient(TcpClient tcpClient)
         {
-
+          // The client's own thread and StopServer may stop the same client at once.
+          lock (clientContainer)
+          {
             if (tcpClient == null || !clientContainer.Contains(tcpClient))
                 return;
             string userDescription = string.Empty;
@@ -124,7 +127,7 @@ namespace MyRepositoryNetwork
            
             clientContainer.Remove(tcpClient);
             tcpClient = null;
-         
+          }
         }
 
         public void Listen()
@@ -147,6 +150,7 @@ namespace MyRepositoryNetwork
             System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             #endregion
 
+            lock (clientContainer)
             clientContainer.Add(tcpClient, new GenericTrio<TcpClient, Thread,UserItem>(tcpClient, Thread.CurrentThread, null));
             try
             {
@@ -282,8 +286,8 @@ namespace MyRepositoryNetwork
                     while (readedLength < realDataLength)
                     {
                         leftLength = realDataLength - readedLength;
-                        if (leftLength > tcpClient.ReceiveBufferSize)
-                            leftLength = (uint)tcpClient.ReceiveBufferSize;
+                        if (leftLength > readBuffer.Length)
+                            leftLength = (uint)readBuffer.Length;
                         if ((readedBytes = tcpClient.GetStream().Read(readBuffer, 0, (int)leftLength)) == 0)
                             throw new Exception(Resources.T014);
                         readedLength += (uint)readedBytes;
@@ -373,8 +377,8 @@ namespace MyRepositoryNetwork
                     while (sendedLength < lengthOfStream)
                     {
                         readedLength = lengthOfStream - sendedLength;
-                        if (readedLength > recipient.SendBufferSize)
-                            readedLength = (UInt32)recipient.SendBufferSize;
+                        if (readedLength > sendBuffer.Length)
+                            readedLength = (UInt32)sendBuffer.Length;
                         streamToSend.Read(sendBuffer, 0, (int)readedLength);
                         recipient.GetStream().Write(sendBuffer, 0, (int)readedLength);
                         sendedLength += readedLength;
