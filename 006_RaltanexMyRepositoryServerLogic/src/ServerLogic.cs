@@ -76,17 +76,30 @@ namespace Raltanex.MyRepositoryServerLogic
         public void StopService()
         {
             IsStarted = false;
-            server.StopServer();
-            SaveDatabase();
-            index.Close();
+            try
+            {
+                server.StopServer();
+            }
+            finally
+            {
+                SaveDatabase();
+                index.Close();
+            }
         }
 
+        /// <summary>
+        /// Writes the container and the changed albums, and reopens the index so that all it holds
+        /// is on disk.
+        /// </summary>
         public void SaveDatabase()
         {
             lock (sync)
             {
                 Data.Save(Path.Combine(repositoryPath, GlobalConstants.DATA_FILE_SERVERDATACONTAINER));
                 cache.SaveToDisk();
+                string indexFile = index.FileName;
+                index.Close();
+                index = new PagedFile<IndexElement>(indexFile);
             }
         }
 

@@ -117,6 +117,19 @@ namespace MyRepository.Tests
         }
 
         [Fact]
+        public void PeriodicSaveWritesTheContainerTheAlbumsAndTheIndex()
+        {
+            server.Logic.SaveDatabase();
+            string repository = Path.Combine(server.Folder, "Repository");
+            Assert.Contains("Letters", System.Text.Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(repository, "DataContainer.dat"))));
+            Assert.Equal(4, new AlbumMembersCache(repository)[albumId].AlbumMembers.Count);
+            PagedFile<Raltanex.MyRepositoryData.CBO.IndexElement> index = new PagedFile<Raltanex.MyRepositoryData.CBO.IndexElement>(Path.Combine(repository, "Indexes.dat"));
+            Assert.Equal(3, index.ReadPage(index.PageGroups["beta"].StartPagePosition).Count);
+            index.Close();
+            Assert.Equal(new[] { "todo.txt" }, SearchFullText(admin, "delta"));
+        }
+
+        [Fact]
         public void DocumentsAndIndexSurviveARestart()
         {
             admin.StopClient();
