@@ -140,7 +140,7 @@ namespace MyRepository.Tests
         public void Dispose()
         {
             Stop();
-            if (Environment.GetEnvironmentVariable("KEEP") == null) try { Directory.Delete(Folder, true); } catch { }
+            try { Directory.Delete(Folder, true); } catch { }
         }
     }
 }
