@@ -21,6 +21,11 @@ namespace Raltanex.MyRepositoryServerLogic
     {
         public static ServerDataContainer Instance { get; private set; }
 
+        /// <summary>
+        /// The hash of an empty password, as UserDetail and the configurator make it.
+        /// </summary>
+        public static readonly byte[] EmptyPasswordHash = System.Security.Cryptography.SHA1.Create().ComputeHash(new byte[] { });
+
         public uint RepositoryIdentity { get; private set; }
         /// <summary>ushort id to UserItem.</summary>
         public OrderedDictionary Users { get; private set; }
@@ -57,7 +62,7 @@ namespace Raltanex.MyRepositoryServerLogic
             UserItem admin = new UserItem(GlobalConstants.USER_ADMIN_NAME);
             admin.Id = ++LastUserId;
             admin.IsAdministrator = true;
-            admin.PasswordAsHash = System.Security.Cryptography.SHA1.Create().ComputeHash(new byte[] { });
+            admin.PasswordAsHash = EmptyPasswordHash;
             admin.DateOfInsertToSystem = admin.TimeStamp = DateTime.Now;
             Users.Add(admin.Id, admin);
         }

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
@@ -163,7 +162,7 @@ namespace Raltanex.MyRepositoryServerLogic
             }
 
             if (name == GlobalConstants.SERVER_CONFIG_USER
-                && hash.SequenceEqual(SHA1.Create().ComputeHash(new byte[] { }))
+                && hash.SequenceEqual(ServerDataContainer.EmptyPasswordHash)
                 && IPAddress.IsLoopback(((IPEndPoint)data.CurrentClient.Client.RemoteEndPoint).Address))
             {
                 user = new UserItem(GlobalConstants.SERVER_CONFIG_USER) { IsAdministrator = true };
@@ -231,14 +230,8 @@ namespace Raltanex.MyRepositoryServerLogic
                     server.SendFile(data.Command, data.CurrentClient,
                         VersionFile(GetMember(fileVersion, DataOperationTypeEnum.Read), fileVersion.ThirdObject));
                     break;
-                case MptCommandsEnum.GetAlbumMemberThumb:
-                    server.SendFile(data.Command, data.CurrentClient,
-                        Path.Combine(MemberFolder(GetMember(Read<GenericDuoCBO<uint, uint>>(data), DataOperationTypeEnum.Read)), GlobalConstants.ALBUM_MEMBER_THUMB_PREFIX));
-                    break;
-                case MptCommandsEnum.GetAlbumMemberMiddleThumb:
-                    server.SendFile(data.Command, data.CurrentClient,
-                        Path.Combine(MemberFolder(GetMember(Read<GenericDuoCBO<uint, uint>>(data), DataOperationTypeEnum.Read)), GlobalConstants.ALBUM_MEMBER_MIDDLE_THUMB_PREFIX));
-                    break;
+                case MptCommandsEnum.GetAlbumMemberThumb: SendMemberFile(data, GlobalConstants.ALBUM_MEMBER_THUMB_PREFIX); break;
+                case MptCommandsEnum.GetAlbumMemberMiddleThumb: SendMemberFile(data, GlobalConstants.ALBUM_MEMBER_MIDDLE_THUMB_PREFIX); break;
                 case MptCommandsEnum.GetFileDetailInfo:
                     GenericTrio<uint, uint, short> detailVersion = Read<GenericTrio<uint, uint, short>>(data);
                     Reply(data, new FileDetailInfo(VersionFile(GetMember(detailVersion, DataOperationTypeEnum.Read), detailVersion.ThirdObject) ?? ""));
@@ -267,10 +260,7 @@ namespace Raltanex.MyRepositoryServerLogic
                     break;
 
                 case MptCommandsEnum.AppendVoiceComment: ReplyMember(data, AppendVoiceComment(data)); break;
-                case MptCommandsEnum.GetVoiceCommentFile:
-                    server.SendFile(data.Command, data.CurrentClient,
-                        Path.Combine(MemberFolder(GetMember(Read<GenericDuoCBO<uint, uint>>(data), DataOperationTypeEnum.Read)), GlobalConstants.ALBUM_MEMBER_VOICECOMMENT));
-                    break;
+                case MptCommandsEnum.GetVoiceCommentFile: SendMemberFile(data, GlobalConstants.ALBUM_MEMBER_VOICECOMMENT); break;
                 case MptCommandsEnum.RemoveVoiceComment: ReplyMember(data, RemoveVoiceComment(Read<GenericDuoCBO<uint, uint>>(data))); break;
 
                 case MptCommandsEnum.Search: ReplyMembers(data, Search(Read<AlbumMemberSearcher>(data))); break;
@@ -319,6 +309,16 @@ namespace Raltanex.MyRepositoryServerLogic
             server.SendDataCommand(MptCommandsEnum.ServerResponse, data.CurrentClient, AlbumMembersCache.BinarySerializeAlbumMembers(members));
         }
 
+        /// <summary>
+        /// Sends one of the files a readable document keeps in its folder (a thumb, its voice
+        /// comment); an empty file when there is none.
+        /// </summary>
+        private void SendMemberFile(NetDataObject data, string fileName)
+        {
+            AlbumMember member = GetMember(Read<GenericDuoCBO<uint, uint>>(data), DataOperationTypeEnum.Read);
+            server.SendFile(data.Command, data.CurrentClient, Path.Combine(MemberFolder(member), fileName));
+        }
+
         #endregion
 
         #region Rights & History
@@ -335,11 +335,14 @@ namespace Raltanex.MyRepositoryServerLogic
                 throw new NoticeException(Resources.T020);
         }
 
-        private CategoryItem CheckAccess(AlbumItem album, DataOperationTypeEnum operation)
+        private void CheckAccess(AlbumItem album, DataOperationTypeEnum operation)
         {
-            CategoryItem category = GetCategory(album.CategoryId);
-            CheckAccess(category, operation);
-            return category;
+            CheckAccess(GetCategory(album.CategoryId), operation);
+        }
+
+        private bool CanRead(AlbumItem album)
+        {
+            return GetCategory(album.CategoryId).HasAccess(CurrentUser.Id, DataOperationTypeEnum.Read);
         }
 
         /// <summary>
@@ -562,9 +565,29 @@ namespace Raltanex.MyRepositoryServerLogic
             return member;
         }
 
-        private void SetChanged(AlbumMember member)
+        /// <summary>
+        /// Records a change of a document: its history, the server activity, and its album to save.
+        /// </summary>
+        private void MemberChanged(AlbumMember member, HistoryOperationTypeEnum operation, short version)
         {
+            AddHistory(member, operation, version, GetAlbum(member.AlbumId).CategoryId);
             cache[member.AlbumId].SetChanged();
+        }
+
+        private string NewVersionFile(AlbumMember member, short version)
+        {
+            return Path.Combine(MemberFolder(member), version + "_" + Path.GetFileName(member.Name));
+        }
+
+        /// <summary>
+        /// Makes the file written as the given version the current one, with its thumbs.
+        /// </summary>
+        private void AddVersion(AlbumMember member, short version, string fileName, uint length, HistoryOperationTypeEnum operation)
+        {
+            member.FileSize = length;
+            member.CurrentVersionNumber = version;
+            MemberChanged(member, operation, version);
+            CreateThumbs(member, fileName);
         }
 
         /// <summary>
@@ -621,7 +644,7 @@ namespace Raltanex.MyRepositoryServerLogic
         private AlbumMember InsertFile(AlbumMember member, string uploadedFile, uint length, bool isNewVersion)
         {
             short version = (short)(member.LastVersionNumber + 1);
-            string fileName = Path.Combine(MemberFolder(member), version + "_" + Path.GetFileName(member.Name));
+            string fileName = NewVersionFile(member, version);
             try
             {
                 List<string> keys = GetKeys(uploadedFile);
@@ -631,12 +654,8 @@ namespace Raltanex.MyRepositoryServerLogic
 
                 Directory.CreateDirectory(MemberFolder(member));
                 File.Move(uploadedFile, fileName);
-                member.FileSize = length;
-                member.CurrentVersionNumber = version;
-                AddHistory(member, isNewVersion ? HistoryOperationTypeEnum.InsertVersion : HistoryOperationTypeEnum.InsertFile, version, GetAlbum(member.AlbumId).CategoryId);
                 Data.AlbumOfMember[member.Id] = member.AlbumId;
-                SetChanged(member);
-                CreateThumbs(member, fileName);
+                AddVersion(member, version, fileName, length, isNewVersion ? HistoryOperationTypeEnum.InsertVersion : HistoryOperationTypeEnum.InsertFile);
                 AddKeys(keys, member.Id, version);
                 return member;
             }
@@ -681,8 +700,7 @@ namespace Raltanex.MyRepositoryServerLogic
             stored.Name = member.Name;
             stored.Comment = member.Comment;
             stored.CustomProperties = member.CustomProperties;
-            AddHistory(stored, HistoryOperationTypeEnum.Update, stored.CurrentVersionNumber, GetAlbum(stored.AlbumId).CategoryId);
-            SetChanged(stored);
+            MemberChanged(stored, HistoryOperationTypeEnum.Update, stored.CurrentVersionNumber);
             return stored;
         }
 
@@ -693,8 +711,7 @@ namespace Raltanex.MyRepositoryServerLogic
                 throw new NoticeException(string.Format(Resources.T029, version));
 
             member.CurrentVersionNumber = version;
-            AddHistory(member, HistoryOperationTypeEnum.ActiveVersionChanged, version, GetAlbum(albumId).CategoryId);
-            SetChanged(member);
+            MemberChanged(member, HistoryOperationTypeEnum.ActiveVersionChanged, version);
             CreateThumbs(member, VersionFile(member, version));
             return member;
         }
@@ -722,18 +739,14 @@ namespace Raltanex.MyRepositoryServerLogic
                 throw new NoticeException(Resources.T028);
 
             short version = (short)(member.LastVersionNumber + 1);
-            string fileName = Path.Combine(MemberFolder(member), version + "_" + Path.GetFileName(member.Name));
+            string fileName = NewVersionFile(member, version);
             using (Bitmap original = new Bitmap(currentFile))
             using (Image edited = edit(original))
             {
                 edited.Save(fileName, original.RawFormat);
             }
 
-            member.FileSize = (uint)new FileInfo(fileName).Length;
-            member.CurrentVersionNumber = version;
-            AddHistory(member, operation, version, GetAlbum(member.AlbumId).CategoryId);
-            SetChanged(member);
-            CreateThumbs(member, fileName);
+            AddVersion(member, version, fileName, (uint)new FileInfo(fileName).Length, operation);
             return member;
         }
 
@@ -748,8 +761,7 @@ namespace Raltanex.MyRepositoryServerLogic
                 string voiceFile = Path.Combine(MemberFolder(member), GlobalConstants.ALBUM_MEMBER_VOICECOMMENT);
                 File.Delete(voiceFile);
                 File.Move(uploadedFile, voiceFile);
-                AddHistory(member, HistoryOperationTypeEnum.InsertVoiceComment, member.CurrentVersionNumber, GetAlbum(member.AlbumId).CategoryId);
-                SetChanged(member);
+                MemberChanged(member, HistoryOperationTypeEnum.InsertVoiceComment, member.CurrentVersionNumber);
                 return member;
             }
             finally
@@ -762,8 +774,7 @@ namespace Raltanex.MyRepositoryServerLogic
         {
             AlbumMember member = GetMember(albumAndMember, DataOperationTypeEnum.Update);
             File.Delete(Path.Combine(MemberFolder(member), GlobalConstants.ALBUM_MEMBER_VOICECOMMENT));
-            AddHistory(member, HistoryOperationTypeEnum.RemoveVoiceComment, member.CurrentVersionNumber, GetAlbum(member.AlbumId).CategoryId);
-            SetChanged(member);
+            MemberChanged(member, HistoryOperationTypeEnum.RemoveVoiceComment, member.CurrentVersionNumber);
             return member;
         }
 
@@ -780,7 +791,7 @@ namespace Raltanex.MyRepositoryServerLogic
             OrderedDictionary result = new OrderedDictionary();
             foreach (AlbumItem album in Data.Albums.Values.Cast<AlbumItem>().ToList())
             {
-                if (!GetCategory(album.CategoryId).HasAccess(CurrentUser.Id, DataOperationTypeEnum.Read))
+                if (!CanRead(album))
                     continue;
                 foreach (AlbumMember member in cache[album.Id].AlbumMembers.Values)
                 {
@@ -816,11 +827,12 @@ namespace Raltanex.MyRepositoryServerLogic
             {
                 uint memberId = (uint)(memberAndVersion >> 16);
                 uint albumId;
-                if (result.Count >= maxSearchResults || !Data.AlbumOfMember.TryGetValue(memberId, out albumId))
+                if (result.Count >= maxSearchResults)
+                    break;
+                if (!Data.AlbumOfMember.TryGetValue(memberId, out albumId))
                     continue;
                 AlbumMember member = (AlbumMember)cache[albumId].AlbumMembers[memberId];
-                if (member != null && (ushort)member.CurrentVersionNumber == (ushort)memberAndVersion
-                    && GetCategory(GetAlbum(albumId).CategoryId).HasAccess(CurrentUser.Id, DataOperationTypeEnum.Read))
+                if (member != null && (ushort)member.CurrentVersionNumber == (ushort)memberAndVersion && CanRead(GetAlbum(albumId)))
                     result.Add(memberId, member);
             }
             return result;
