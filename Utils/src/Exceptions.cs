@@ -37,9 +37,13 @@ namespace Raltanex.Utils.Exceptions
             log.WriteEntry(message, entryType);
         }
 
+        /// <summary>
+        /// The message on its own first line, then the exception's messages and stack trace; an
+        /// empty message leaves out its line, so the entry begins with the exception's message.
+        /// </summary>
         public static void WriteErrorToLog(EventLog log, string message, Exception ex, EventLogEntryType entryType)
         {
-            WriteEntryToLog(log, message + Environment.NewLine + AddInnerMessages(ex) + Environment.NewLine + ex.StackTrace, entryType);
+            WriteEntryToLog(log, (string.IsNullOrEmpty(message) ? "" : message + Environment.NewLine) + AddInnerMessages(ex) + Environment.NewLine + ex.StackTrace, entryType);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace ControlsExample
             tabs.TabPages.Add(picturePage);
             tabs.TabPages.Add(previewPage);
 
-            ScallablePictureBox scalable = new ScallablePictureBox() { Image = image, Size = image.Size, BackColor = Color.Black };
+            ScallablePictureBox scalable = new ScallablePictureBox() { Image = image, Size = image.Size, BackColor = Color.Black, SizeMode = PictureBoxSizeMode.Zoom };
             picturePage.Controls.Add(scalable);
             scalable.InitScalablePictureBox(form, picturePage);
             previewPage.Controls.Add(new PreviewPictureBox() { Image = image, Dock = DockStyle.Fill });

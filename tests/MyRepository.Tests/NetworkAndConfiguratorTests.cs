@@ -108,6 +108,12 @@ namespace MyRepository.Tests
         [Fact]
         public void ServerSettingsAreCreatedWithDefaultsAndSaved()
         {
+            // The server's own settings file ships beside it with every key that its start reads.
+            string shippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MyRepositoryServer.config");
+            Assert.True(File.Exists(shippedFile));
+            ServerSettings shipped = new ServerSettings(shippedFile);
+            Assert.True(shipped.TCPPort > 0 && shipped.ItemsInMemoryLimit > 0 && shipped.MaxSearchResults > 0);
+
             string fileName = Path.Combine(folder, "MyRepositoryServer.config");
             ServerSettings settings = new ServerSettings(fileName);
             Assert.Equal(10600, settings.TCPPort);

@@ -72,7 +72,7 @@ namespace MyRepository.Tests
             TcpNetClient admin = server.ConnectAdmin();
             UserItem bob = (UserItem)TestServer.Call(admin, MptCommandsEnum.InsertUser, new UserItem("bob") { PasswordAsHash = TestServer.Hash("1") });
             Assert.Equal(2, bob.Id);
-            Assert.Throws<NoticeException>(() => TestServer.Call(admin, MptCommandsEnum.InsertUser, new UserItem("bob") { PasswordAsHash = TestServer.Hash("1") }));
+            string refusal = Assert.Throws<NoticeException>(() => TestServer.Call(admin, MptCommandsEnum.InsertUser, new UserItem("bob") { PasswordAsHash = TestServer.Hash("1") })).Message;
 
             TcpNetClient bobClient = server.Connect("bob", "1");
             bob.Comment = "own";
@@ -99,6 +99,8 @@ namespace MyRepository.Tests
             Assert.ThrowsAny<Exception>(() => TestServer.Call(bobClient, MptCommandsEnum.GetUsers, null));
             Assert.Throws<AuthenticationException>(() => server.Connect("bob", "3"));
             Assert.Throws<NoticeException>(() => TestServer.Call(admin, MptCommandsEnum.RemoveUser, (ushort)2));
+            // A refusal is logged as a warning whose first line is its message.
+            Assert.Contains(EventMessages(server), m => m.StartsWith(refusal));
         }
 
         [Fact]
