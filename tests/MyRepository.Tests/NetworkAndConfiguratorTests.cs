@@ -106,14 +106,21 @@ namespace MyRepository.Tests
         }
 
         [Fact]
+        public void ServerAndConfiguratorShipTheirFilesBesideThem()
+        {
+            // The server's start reads every key of its settings file; the About page opens the
+            // help page and the licence.
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Assert.True(File.Exists(Path.Combine(bin, "MyRepositoryServer.config")));
+            ServerSettings shipped = new ServerSettings(Path.Combine(bin, "MyRepositoryServer.config"));
+            Assert.True(shipped.TCPPort > 0 && shipped.ItemsInMemoryLimit > 0 && shipped.MaxSearchResults > 0);
+            Assert.True(File.Exists(Path.Combine(bin, "Documentation", "Documentation.html")));
+            Assert.True(File.Exists(Path.Combine(bin, "Licence.txt")));
+        }
+
+        [Fact]
         public void ServerSettingsAreCreatedWithDefaultsAndSaved()
         {
-            // The server's own settings file ships beside it with every key that its start reads.
-            string shippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MyRepositoryServer.config");
-            Assert.True(File.Exists(shippedFile));
-            ServerSettings shipped = new ServerSettings(shippedFile);
-            Assert.True(shipped.TCPPort > 0 && shipped.ItemsInMemoryLimit > 0 && shipped.MaxSearchResults > 0);
-
             string fileName = Path.Combine(folder, "MyRepositoryServer.config");
             ServerSettings settings = new ServerSettings(fileName);
             Assert.Equal(10600, settings.TCPPort);
