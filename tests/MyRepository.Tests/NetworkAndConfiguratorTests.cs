@@ -111,8 +111,9 @@ namespace MyRepository.Tests
             // The server's start reads every key of its settings file; the About page opens the
             // help page and the licence.
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            Assert.True(File.Exists(Path.Combine(bin, "MyRepositoryServer.config")));
-            ServerSettings shipped = new ServerSettings(Path.Combine(bin, "MyRepositoryServer.config"));
+            string settingsFile = Path.Combine(bin, "MyRepositoryServer.config");
+            Assert.True(File.Exists(settingsFile));
+            ServerSettings shipped = new ServerSettings(settingsFile);
             Assert.True(shipped.TCPPort > 0 && shipped.ItemsInMemoryLimit > 0 && shipped.MaxSearchResults > 0);
             Assert.True(File.Exists(Path.Combine(bin, "Documentation", "Documentation.html")));
             Assert.True(File.Exists(Path.Combine(bin, "Licence.txt")));

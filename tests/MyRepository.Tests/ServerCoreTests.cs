@@ -99,7 +99,7 @@ namespace MyRepository.Tests
             Assert.ThrowsAny<Exception>(() => TestServer.Call(bobClient, MptCommandsEnum.GetUsers, null));
             Assert.Throws<AuthenticationException>(() => server.Connect("bob", "3"));
             Assert.Throws<NoticeException>(() => TestServer.Call(admin, MptCommandsEnum.RemoveUser, (ushort)2));
-            // A refusal is logged as a warning whose first line is its message.
+            // A refusal is logged with its message on the entry's first line.
             Assert.Contains(EventMessages(server), m => m.StartsWith(refusal));
         }
 
