@@ -140,6 +140,13 @@ namespace MyRepository.Tests
         public void Dispose()
         {
             Stop();
+            // The stopped server's client threads log their own end; the folder goes once they have.
+            int count = -1;
+            for (int i = 0; i < 25 && count != Log.Entries.Count; i++)
+            {
+                count = Log.Entries.Count;
+                System.Threading.Thread.Sleep(200);
+            }
             try { Directory.Delete(Folder, true); } catch { }
         }
     }
