@@ -44,7 +44,8 @@ namespace Raltanex.MyRepositoryData
 
 		public void AddCriterium(string caption, object property, object value, SearchOperatorEnum searchOperation)
 		{
-			searchCriteria.Add(new SearchCriterium(){Name = caption, Property = property, Value = value, OriginalValue = value, SearchOperator = searchOperation});
+			// Lowered as the CaseSensitiveSearch setter lowers it, since that setter may never be called.
+			searchCriteria.Add(new SearchCriterium(){Name = caption, Property = property, Value = !caseSensitiveSearch && value is string ? value.ToString().ToLower() : value, OriginalValue = value, SearchOperator = searchOperation});
 		}
 
 		void SetHistory(AlbumMember albumMember, ref List<HistoryItem> history)
@@ -138,8 +139,8 @@ namespace Raltanex.MyRepositoryData
 					}
 				}
 
-				// Criterion values were already lowered by the CaseSensitiveSearch setter, so only
-				// the property needs lowering here.
+				// Criterion values were already lowered by AddCriterium or the CaseSensitiveSearch
+				// setter, so only the property needs lowering here.
 				if (!CaseSensitiveSearch && property is string) //ak nie je case senzitvny search, konvertovat property na male
 					property = property.ToString().ToLower();
 				 

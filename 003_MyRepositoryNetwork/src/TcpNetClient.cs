@@ -59,7 +59,7 @@ namespace MyRepositoryNetwork
 
                 NetDataObject reply = Receive();
                 if (reply.Command == MptCommandsEnum.AutenticationSuccess)
-                  return (GenericDuoCBO<uint, byte>)ArrayTools.BinaryDeserializeObject(reply.ByteData);
+                  return (GenericDuoCBO<uint, byte>)ArrayTools.BinaryDeserializeObject(reply.ByteData, typeof(GenericDuoCBO<uint, byte>));
 
                 throw new Exception(Resources.T008);
             }
@@ -69,6 +69,7 @@ namespace MyRepositoryNetwork
             }
             catch (Exception ex)
             {
+                StopClient();
                 throw new Exception(Resources.T005, ex);
             }
             finally
@@ -171,7 +172,8 @@ namespace MyRepositoryNetwork
                         readedLength = lengthOfStream - sendedLength;
                         if (readedLength > sendBuffer.Length)
                             readedLength = (UInt32)sendBuffer.Length;
-                        streamToSend.Read(sendBuffer, 0, (int)readedLength);
+                        if ((readedLength = (UInt32)streamToSend.Read(sendBuffer, 0, (int)readedLength)) == 0)
+                            throw new EndOfStreamException();
                         networkStream.Write(sendBuffer, 0, (int)readedLength);
                         sendedLength += readedLength;
                         if (progressControl != null)
@@ -205,7 +207,7 @@ namespace MyRepositoryNetwork
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
                 byte[] legthData = new byte[4];
-                if (networkStream.Read(legthData, 0, 4) == 0)
+                if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                    throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
                 if (recievedDataLength > 0)
@@ -245,6 +247,8 @@ namespace MyRepositoryNetwork
                 {
                     readBytes = netStream.Read(byteResult, bytesRecieved, tcpClient.Client.ReceiveBufferSize);
                 }
+                if (readBytes == 0)
+                    throw new System.Exception();
                 bytesRecieved += readBytes;
             }
             return byteResult;
@@ -261,7 +265,7 @@ namespace MyRepositoryNetwork
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
                 byte[] legthData = new byte[4];
-                if (networkStream.Read(legthData, 0, 4) == 0)
+                if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                     throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
                 if (recievedCommand == MptCommandsEnum.AutenticationRequest)
@@ -270,7 +274,7 @@ namespace MyRepositoryNetwork
                 if (recievedCommand == MptCommandsEnum.ServerPublicError)
                 {
                     byteResult = ReadFromStream(recievedDataLength, networkStream);
-                    string errString = (string)ArrayTools.BinaryDeserializeObject(byteResult);
+                    string errString = (string)ArrayTools.BinaryDeserializeObject(byteResult, typeof(string));
                     throw new NoticeException(errString);
                         
                 }
@@ -292,6 +296,8 @@ namespace MyRepositoryNetwork
                         {
                             readbytes = networkStream.Read(byteResult, 0, byteResult.Length);
                         }
+                        if (readbytes == 0)
+                            throw new System.Exception();
                         bytesRecieved += readbytes;
                         if (progressControl != null)
                             progressControl.PerformStep();
@@ -327,7 +333,7 @@ namespace MyRepositoryNetwork
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
                 byte[] legthData = new byte[4];
-                if (networkStream.Read(legthData, 0, 4) == 0)
+                if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                     throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
                 if (recievedCommand == MptCommandsEnum.AutenticationRequest)

@@ -55,9 +55,15 @@ namespace MyRepositoryNetwork
         {
             for (int index = clientContainer.Count - 1; index >= 0; index--)
             {
-                GenericTrio<TcpClient, Thread, UserItem> item =
-                                                   (GenericTrio<TcpClient, Thread, UserItem>)
-                                                            clientContainer[index];
+                GenericTrio<TcpClient, Thread, UserItem> item;
+                // Read under the lock, but stop and abort outside it: the aborted thread may
+                // itself be waiting for the lock in its own StopClient.
+                lock (clientContainer)
+                {
+                    if (index >= clientContainer.Count)
+                        continue;
+                    item = (GenericTrio<TcpClient, Thread, UserItem>)clientContainer[index];
+                }
                 if (item.ThirdObject != null && 
                         item.ThirdObject.Id == userId)
                 {
@@ -79,11 +85,17 @@ namespace MyRepositoryNetwork
             listenThread = null;
             tcpListener = null;
 
-            lock (clientContainer)
-            while (clientContainer.Count > 0)
+            while (true)
             {
-                Thread tr = ((GenericTrio<TcpClient, Thread,UserItem>)clientContainer[0]).SecondObject;
-                StopClient(((GenericTrio<TcpClient, Thread,UserItem>)clientContainer[0]).FirstObject);
+                GenericTrio<TcpClient, Thread, UserItem> item;
+                lock (clientContainer)
+                {
+                    if (clientContainer.Count == 0)
+                        break;
+                    item = (GenericTrio<TcpClient, Thread, UserItem>)clientContainer[0];
+                }
+                Thread tr = item.SecondObject;
+                StopClient(item.FirstObject);
                 try
                 {
                   tr.Abort();
@@ -150,11 +162,15 @@ namespace MyRepositoryNetwork
             System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             #endregion
 
+            // A pool thread still holds the principal of the client it served before.
+            Thread.CurrentPrincipal = null;
+
             lock (clientContainer)
             clientContainer.Add(tcpClient, new GenericTrio<TcpClient, Thread,UserItem>(tcpClient, Thread.CurrentThread, null));
             try
             {
               if (AuthenticateClient(tcpClient))
+                lock (clientContainer)
                 ((GenericTrio<TcpClient, Thread,UserItem>)clientContainer[tcpClient]).ThirdObject = 
                                            (UserItem)Thread.CurrentPrincipal;
               while (true)
@@ -204,7 +220,7 @@ namespace MyRepositoryNetwork
             }
         }
 
-        public NetDataObject ReadNetDataObject(TcpClient tcpClient)
+        public NetDataObject ReadNetDataObject(TcpClient tcpClient, UInt32 maxDataLength = UInt32.MaxValue)
         {
             Byte[] byteResult = null;
             MptCommandsEnum recievedCommand;
@@ -222,9 +238,11 @@ namespace MyRepositoryNetwork
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     return null;
                 legthData = new byte[4];
-                if (netStream.Read(legthData, 0, 4) == 0)
+                if (!MptPotocol.ReadLengthSector(netStream, legthData))
                     throw new Exception(Resources.T003);
                 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
+                if (recievedDataLength > maxDataLength)
+                    throw new Exception(Resources.T003);
                 if (recievedDataLength > 0)
                 {
                     byteResult = new byte[recievedDataLength];
@@ -271,7 +289,7 @@ namespace MyRepositoryNetwork
                     throw new Exception(Resources.T014);
                 byte [] recievedDataLength = new byte[4];
 
-                if (tcpClient.GetStream().Read(recievedDataLength, 0, 4) == 0)
+                if (!MptPotocol.ReadLengthSector(tcpClient.GetStream(), recievedDataLength))
                     throw new Exception(Resources.T014);
                 UInt32 realDataLength = MptPotocol.GeUInt32FromArray(recievedDataLength);
                 
@@ -300,7 +318,7 @@ namespace MyRepositoryNetwork
             catch (Exception ex)
             {
                 hasError = true;
-                throw ex;
+                throw;
             }
             finally
             {
@@ -379,7 +397,8 @@ namespace MyRepositoryNetwork
                         readedLength = lengthOfStream - sendedLength;
                         if (readedLength > sendBuffer.Length)
                             readedLength = (UInt32)sendBuffer.Length;
-                        streamToSend.Read(sendBuffer, 0, (int)readedLength);
+                        if ((readedLength = (UInt32)streamToSend.Read(sendBuffer, 0, (int)readedLength)) == 0)
+                            throw new EndOfStreamException();
                         recipient.GetStream().Write(sendBuffer, 0, (int)readedLength);
                         sendedLength += readedLength;
 
@@ -402,7 +421,7 @@ namespace MyRepositoryNetwork
         {
          try
          {
-           NetDataObject netData = ReadNetDataObject(tcpClient);
+           NetDataObject netData = ReadNetDataObject(tcpClient, MptPotocol.MPT_MAX_CONNECT_DATA_LENGTH);
            #region CLIENT AUTENTICATION
            if (OnDataReaded != null)
                OnDataReaded(this, new DataReadedEventArgs(

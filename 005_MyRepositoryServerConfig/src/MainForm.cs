@@ -159,7 +159,7 @@ namespace MyRepositoryServerConfig
             try
             {
                 netClient.SendCommand(MptCommandsEnum.GetServerMessage);
-                List<string> serverMessage = (List<string>)ArrayTools.BinaryDeserializeObject(netClient.Receive().ByteData);
+                List<string> serverMessage = (List<string>)ArrayTools.BinaryDeserializeObject(netClient.Receive().ByteData, typeof(List<string>));
                 serverMessage.Insert(0, Raltanex.MyRepositoryServerConfig.Properties.Resources.WelcomeMessage);
                 serverMessage.Insert(1, "");
 
@@ -311,7 +311,7 @@ namespace MyRepositoryServerConfig
         {
             if (netDataObject.Command == MptCommandsEnum.ServerPublicError)
             {
-                throw new NoticeException((string)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData));
+                throw new NoticeException((string)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData, typeof(string)));
             }
             return netDataObject;
         }
@@ -339,6 +339,7 @@ namespace MyRepositoryServerConfig
                         netClient.StopClient();
                         netClient = null;
                     }
+                    gbUsers.Enabled = toolStripIndexes.Enabled = false;
                 }
 
                 if (netClient != null)
@@ -381,7 +382,7 @@ namespace MyRepositoryServerConfig
                     netClient = null;
                 }
                 tsConnectedService.Text = string.Format(Raltanex.MyRepositoryServerConfig.Properties.Resources.ServerIsNotConnectedTo, serviceController.ServiceName);
-                gbUsers.Enabled = tsStatusServerStarted.Value = false;
+                gbUsers.Enabled = toolStripIndexes.Enabled = tsStatusServerStarted.Value = false;
                 txbRepositoryID.Text = "";
             }
         }
@@ -496,7 +497,7 @@ namespace MyRepositoryServerConfig
             {
                 this.netClient.SendCommand(MptCommandsEnum.GetFullTextKeys);
                 NetDataObject netDataObject = CheckForServerPublicError(this.netClient.Receive());
-                bsIndexes.DataSource = new ExtendedList<GenericDuoCBO<string, byte>>((List<GenericDuoCBO<string, byte>>)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData));
+                bsIndexes.DataSource = new ExtendedList<GenericDuoCBO<string, byte>>((List<GenericDuoCBO<string, byte>>)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData, typeof(List<GenericDuoCBO<string, byte>>), typeof(GenericDuoCBO<string, byte>)));
                 this.dataGridViewIndexes.Sort(this.dataGridViewIndexes.Columns[0], ListSortDirection.Descending);
             }
         }
@@ -546,7 +547,7 @@ namespace MyRepositoryServerConfig
                     tsStatusGridCount.Text = string.Format(Raltanex.MyRepositoryServerConfig.Properties.Resources.NoIndexLeft, documentsLeft.ToString());
                     Application.DoEvents();
                     netDataObject = CheckForServerPublicError(this.netClient.Receive());
-                    documentsLeft = (int)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData);
+                    documentsLeft = (int)ArrayTools.BinaryDeserializeObject(netDataObject.ByteData, typeof(int));
                 }
 
                 tsStatusGridCount.Text = "";

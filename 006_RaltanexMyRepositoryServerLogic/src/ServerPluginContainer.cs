@@ -42,9 +42,8 @@ namespace Raltanex.MyRepositoryServerLogic
                         {
                             // Every exported type assignable to ServerPlugin is instantiated, so a
                             // file can supply several plug-ins; an abstract type or one without a
-                            // public parameterless constructor throws and drops the rest of that
-                            // file.
-                            if(typeof(ServerPlugin).IsAssignableFrom(t))
+                            // public parameterless constructor is passed over.
+                            if(typeof(ServerPlugin).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                             {
                                 ServerPlugin plugin = (ServerPlugin)Activator.CreateInstance(t);
                                 ServerPlugins.Add(plugin);

@@ -1,5 +1,7 @@
+using System;
 using System.Globalization;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
@@ -24,6 +26,36 @@ namespace Utils
             using (MemoryStream ms = new MemoryStream(data))
             {
                 return new BinaryFormatter().Deserialize(ms);
+            }
+        }
+
+        /// <summary>
+        /// Deserializes bytes from the network; an object of any type but the expected ones
+        /// throws SerializationException before it is made.
+        /// </summary>
+        public static object BinaryDeserializeObject(byte[] data, params Type[] expectedTypes)
+        {
+            using (MemoryStream ms = new MemoryStream(data))
+            {
+                return new BinaryFormatter() { Binder = new ExpectedTypesBinder(expectedTypes) }.Deserialize(ms);
+            }
+        }
+
+        private class ExpectedTypesBinder : SerializationBinder
+        {
+            private readonly Type[] expectedTypes;
+
+            public ExpectedTypesBinder(Type[] expectedTypes)
+            {
+                this.expectedTypes = expectedTypes;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in expectedTypes)
+                    if (type.FullName == typeName)
+                        return type;
+                throw new SerializationException(typeName);
             }
         }
 

@@ -6,7 +6,8 @@ namespace MyRepository.Tests
 {
     /// <summary>
     /// The server plug-in the tests load: cancels a document that holds the word "forbidden",
-    /// an update that names a document "locked" and the removal of one named "keep.txt".
+    /// an update that names a document "locked", giving its insert date, and the removal of one
+    /// named "keep.txt".
     /// </summary>
     public class CancellingPlugin : ServerPlugin
     {
@@ -19,7 +20,7 @@ namespace MyRepository.Tests
         public override void BeforeUpdate(Document document, ref string cancelReason)
         {
             if (document.Name == "locked")
-                cancelReason = "locked name";
+                cancelReason = "locked name inserted " + document.DateOfInsertToSystem.ToString("o");
         }
 
         public override void BeforeRemove(Document document, ref string cancelReason)

@@ -5,7 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Common;
 using Common.CBO;
 using Common.Interfaces;
@@ -98,11 +100,99 @@ namespace MyRepository.Tests
                 client.StopClient();
                 Assert.False(client.Connected);
                 Assert.Throws<NetClientException>(() => client.SendCommand(MptCommandsEnum.GetUsers));
+
+                // A client whose length sectors arrive in two parts logs in and sends its file.
+                using (TcpClient raw = new TcpClient(IPAddress.Loopback.ToString(), port) { ReceiveTimeout = 10000 })
+                {
+                    WriteInTwoParts(raw.GetStream(), Frame(MptCommandsEnum.Connect, Utils.ArrayTools.BinarySerializeObject(new UserItem("u"))));
+                    Assert.Equal(MptCommandsEnum.AutenticationSuccess, (MptCommandsEnum)ReadFrame(raw.GetStream(), out byte[] data));
+                    WriteInTwoParts(raw.GetStream(), Frame(MptCommandsEnum.InsertAlbumMember, new byte[0]));
+                    WriteInTwoParts(raw.GetStream(), Frame(MptCommandsEnum.SendFile, content));
+                    Assert.Equal(MptCommandsEnum.InsertAlbumMember, (MptCommandsEnum)ReadFrame(raw.GetStream(), out data));
+                    Assert.Equal(content, data);
+                }
             }
             finally
             {
                 server.StopServer();
             }
+        }
+
+        private static byte[] Frame(MptCommandsEnum command, byte[] data)
+        {
+            byte[] frame = new byte[5 + data.Length];
+            frame[0] = (byte)command;
+            BitConverter.GetBytes((uint)data.Length).CopyTo(frame, 1);
+            data.CopyTo(frame, 5);
+            return frame;
+        }
+
+        /// <summary>
+        /// Cuts the frame inside its length sector, as TCP may deliver it.
+        /// </summary>
+        private static void WriteInTwoParts(NetworkStream stream, byte[] frame)
+        {
+            stream.Write(frame, 0, 3);
+            stream.Flush();
+            Thread.Sleep(200);
+            stream.Write(frame, 3, frame.Length - 3);
+        }
+
+        private static int ReadFrame(NetworkStream stream, out byte[] data)
+        {
+            BinaryReader reader = new BinaryReader(stream);
+            int command = reader.ReadByte();
+            data = reader.ReadBytes((int)reader.ReadUInt32());
+            return command;
+        }
+
+        [Fact]
+        public void ClientReadsSplitLengthSectorsAndFailsOnACutReply()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            // A server that welcomes each client in two parts, then answers its command with 10 of
+            // the 100 bytes it announces and closes.
+            Task.Run(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                    using (TcpClient accepted = listener.AcceptTcpClient())
+                    {
+                        accepted.ReceiveTimeout = 10000;
+                        byte[] data;
+                        ReadFrame(accepted.GetStream(), out data);
+                        WriteInTwoParts(accepted.GetStream(), Frame(MptCommandsEnum.AutenticationSuccess,
+                            Utils.ArrayTools.BinarySerializeObject(new Utils.GenericDuoCBO<uint, byte>(42, 7))));
+                        ReadFrame(accepted.GetStream(), out data);
+                        accepted.GetStream().Write(Frame(MptCommandsEnum.ServerResponse, new byte[100]), 0, 15);
+                    }
+            });
+            try
+            {
+                foreach (bool asFile in new[] { false, true })
+                {
+                    TcpNetClient client = new TcpNetClient(IPAddress.Loopback, port);
+                    Assert.Equal(42u, client.Connect(new UserItem("u"), 10000).FirstObject);
+                    client.SendCommand(MptCommandsEnum.GetUsers);
+                    Task read = Task.Run(() =>
+                    {
+                        if (asFile)
+                            client.ReceiveFile(null, Path.Combine(folder, "cut.bin"));
+                        else
+                            client.Receive();
+                    });
+                    Assert.True(Task.WaitAny(new[] { read }, 10000) == 0, "the read hangs");
+                    Assert.IsType<NetClientException>(read.Exception.InnerException);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+
+            Assert.NotEqual(MptPotocol.GenerateMptSessionId(new IPEndPoint(IPAddress.Loopback, 0x1000)),
+                MptPotocol.GenerateMptSessionId(new IPEndPoint(IPAddress.Loopback, 0x2000)));
         }
 
         [Fact]
@@ -137,6 +227,22 @@ namespace MyRepository.Tests
             Assert.Equal(10601, saved.TCPPort);
             Assert.Equal(folder, saved.RepositoryPath);
             Assert.Equal(20000, saved.MaxSearchResults);
+        }
+
+        [Fact]
+        public void ConfiguratorOffersNoUsersOrIndexesWhileTheServerIsStopped()
+        {
+            using (MyRepositoryServerConfig.MainForm form = new MyRepositoryServerConfig.MainForm(new ServerSettings(Path.Combine(folder, "MyRepositoryServer.config"))))
+            {
+                typeof(MyRepositoryServerConfig.MainForm).GetMethod("timerCheckSercerStatus_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.False(((System.Windows.Forms.Control)Field(form, "gbUsers")).Enabled);
+                Assert.False(((System.Windows.Forms.ToolStrip)Field(form, "toolStripIndexes")).Enabled);
+            }
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public class Entry

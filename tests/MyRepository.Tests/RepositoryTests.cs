@@ -130,6 +130,8 @@ namespace MyRepository.Tests
             string png = Samples.Png(files, "red.png", 300, 200);
             AlbumMember member = TestServer.InsertDocument(admin, albumId, png, "red.png");
             Assert.Equal(1, member.CurrentVersionNumber);
+            Assert.True(member.HistoryContainsUser(1));
+            Assert.False(new AlbumMember("new.png", albumId).HistoryContainsUser(1));
             Assert.Equal((uint)new FileInfo(png).Length, member.FileSize);
 
             Assert.Equal(File.ReadAllBytes(png), server.GetFile(admin, MptCommandsEnum.GetAlbumMemberFile, Key(member, (short)1)));
@@ -172,7 +174,8 @@ namespace MyRepository.Tests
             AlbumMember kept = TestServer.InsertDocument(admin, albumId, Samples.Text(files, "keep.txt", "fine"), "keep.txt");
             Assert.Throws<NoticeException>(() => TestServer.Call(admin, MptCommandsEnum.RemoveAlbumMember, Key(kept)));
             kept.Name = "locked";
-            Assert.Throws<NoticeException>(() => TestServer.CallRaw(admin, MptCommandsEnum.UpdateAlbumMember, AlbumMembersCache.BinarySerializeAlbumMember(kept)));
+            string locked = Assert.Throws<NoticeException>(() => TestServer.CallRaw(admin, MptCommandsEnum.UpdateAlbumMember, AlbumMembersCache.BinarySerializeAlbumMember(kept))).Message;
+            Assert.Contains(kept.DateOfInsertToSystem.ToString("o"), locked);
 
             OrderedDictionary members = TestServer.Members(TestServer.CallRaw(admin, MptCommandsEnum.GetAlbumMembers, ArrayTools.BinarySerializeObject(albumId)));
             Assert.Equal("keep.txt", ((AlbumMember)members.Cast<System.Collections.DictionaryEntry>().Single().Value).Name);

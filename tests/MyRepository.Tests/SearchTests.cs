@@ -67,6 +67,7 @@ namespace MyRepository.Tests
         {
             AlbumMemberSearcher searcher = new AlbumMemberSearcher();
             searcher.AddCriterium("Name", IntegratedPropertyEnum.Name, "REPORT", SearchOperatorEnum.StarstWith);
+            Assert.Equal(new[] { "Report.docx" }, Search(searcher));
             searcher.CaseSensitiveSearch = false;
             Assert.Equal(new[] { "Report.docx" }, Search(searcher));
             searcher.CaseSensitiveSearch = true;

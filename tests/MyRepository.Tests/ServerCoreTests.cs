@@ -59,6 +59,28 @@ namespace MyRepository.Tests
 
             Assert.Throws<AuthenticationException>(() => server.Connect("admin", "wrong"));
             Assert.Throws<AuthenticationException>(() => server.Connect("nobody", ""));
+
+            // Commands before Connect are refused, also on a pool thread that served a logged-in
+            // client before.
+            for (int i = 0; i < 10; i++)
+            {
+                server.ConnectAdmin().StopClient();
+                System.Threading.Thread.Sleep(100);
+                Assert.Equal(MptCommandsEnum.AutenticationRequest, ReplyToCommandsWithoutConnect(server.Port));
+            }
+        }
+
+        private static MptCommandsEnum ReplyToCommandsWithoutConnect(int port)
+        {
+            using (System.Net.Sockets.TcpClient raw = new System.Net.Sockets.TcpClient())
+            {
+                raw.Connect(System.Net.IPAddress.Loopback, port);
+                byte[] frame = { (byte)MptCommandsEnum.GetServerMessage, 0, 0, 0, 0 };
+                raw.GetStream().Write(frame, 0, frame.Length);
+                raw.GetStream().Write(frame, 0, frame.Length);
+                raw.GetStream().ReadTimeout = 10000;
+                return (MptCommandsEnum)raw.GetStream().ReadByte();
+            }
         }
 
         private static uint ServerDataContainerIdentity()

@@ -339,6 +339,7 @@ namespace Common
 
             // cleanup
             g.Dispose();
+            attributes.Dispose();
 
             return bitmap;
         }
@@ -390,13 +391,17 @@ namespace Common
             g.DrawImage(original, new Rectangle(0,0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
             attributes.SetColorMatrix(contrastMatrix);
 
-            g.DrawImage(outImg, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
+            // A bitmap is not drawn onto itself: each pass reads a copy of the one before.
+            using (Bitmap passed = new Bitmap(outImg))
+                g.DrawImage(passed, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
 
             attributes.SetColorMatrix(colMatrix);
 
-            g.DrawImage(outImg, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
+            using (Bitmap passed = new Bitmap(outImg))
+                g.DrawImage(passed, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
 
             g.Dispose();
+            attributes.Dispose();
 
 
             return outImg;
@@ -423,7 +428,7 @@ namespace Common
                         // Resizing happens inside the using because the Image loaded with
                         // FromStream still reads from fs; the image is disposed in finally, after
                         // the stream.
-                        using (FileStream fs = new FileStream(fileName, FileMode.Open))
+                        using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                         {
                             img = Image.FromStream(fs);
                             // With MIDDLE_THUMB_SIZE as the threshold, an image whose longer side

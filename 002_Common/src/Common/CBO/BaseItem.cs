@@ -126,8 +126,11 @@ namespace Common.CBO
 
         public bool HistoryContainsUser(ushort userId)
         {
-            // Throws when there is no history data, since History returns null.
-            foreach (HistoryItem his in History)
+            // No history data gives null, which holds no user.
+            List<HistoryItem> history = History;
+            if (history == null)
+                return false;
+            foreach (HistoryItem his in history)
                 if (his.UserId == userId)
                     return true;
 

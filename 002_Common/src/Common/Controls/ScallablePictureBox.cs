@@ -129,12 +129,14 @@ namespace Common.Controls
                     // Draw string to screen.
 
 
-                    g.FillRectangle(new SolidBrush(base.BackColor), reloc.X + infosize.Width, reloc.Y, 50, infosize.Height);
+                    using (SolidBrush brush = new SolidBrush(base.BackColor))
+                        g.FillRectangle(brush, reloc.X + infosize.Width, reloc.Y, 50, infosize.Height);
 
                     if (this.BackColor == Color.Black)
                         g.DrawString(info + actualPercentage.ToString(), f, Brushes.White, reloc);
                     else
                         g.DrawString(info + actualPercentage.ToString(), f, Brushes.Gray, reloc);
+                    f.Dispose();
                 }
             }
             if (Value % 10 == 0)

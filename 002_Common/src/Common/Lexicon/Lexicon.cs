@@ -46,10 +46,12 @@ namespace Common.Lexicon
                     break;
 
                 case ".rtf":
-                    RichTextBox rtb = new RichTextBox();
-                    // LoadFile accepts RTF only, so a mislabelled file throws.
-                    rtb.LoadFile(documentPath);
-                    documentContent = new StringBuilder(rtb.Text);
+                    using (RichTextBox rtb = new RichTextBox())
+                    {
+                        // LoadFile accepts RTF only, so a mislabelled file throws.
+                        rtb.LoadFile(documentPath);
+                        documentContent = new StringBuilder(rtb.Text);
+                    }
                     break;
 
                 default:

@@ -31,9 +31,9 @@ namespace Raltanex.Common.CBO
             this.CustomProperties = customProperties;
             this.FileSize = albumMember.FileSize;
 
-            // Only a member with a non-null, empty History keeps its stored insert date; all
-            // others get the current time.
-            if (albumMember.History == null || albumMember.History.Count > 0)
+            // A member with history keeps its stored insert date; one without gets the current
+            // time.
+            if (albumMember.History == null || albumMember.History.Count == 0)
             {
                 this.DateOfInsertToSystem = DateTime.Now;
             }
