@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Specialized;
 using Raltanex.Utils.Exceptions;
+using Common;
 using Common.CBO;
 
 namespace Raltanex.MyRepositoryData
@@ -125,11 +126,10 @@ namespace Raltanex.MyRepositoryData
             // reloaded from the file it was just saved to.
             AlbumMembersGroup albumMembersGroup = this[albumMember.AlbumId];
 
-            // Each album holds at most 5000 members.
-            if (albumMembersGroup.AlbumMembers.Count >= 5000)
+            if (albumMembersGroup.AlbumMembers.Count >= GlobalConstants.MAX_ALBUMMEMBERS_IN_ALBUM_COUNT)
             {
                 throw new NoticeException(
-                    String.Format("Maximum limit for album is {0} items.", 5000));
+                    String.Format("Maximum limit for album is {0} items.", GlobalConstants.MAX_ALBUMMEMBERS_IN_ALBUM_COUNT));
             }
 
             // A duplicate member Id throws here, before the flag and count change.

@@ -46,13 +46,12 @@ namespace Raltanex.MyRepositoryData
 			internalReader = new BinaryReader(fs,System.Text.Encoding.Unicode);
 			internalWriter = new BinaryWriter(fs, System.Text.Encoding.Unicode);
 
-			int ElementsCount = CN_ELEMENTS_IN_PAGE_COUNT;
 			// Every page reserves the full element area up front, whether or not it is used; e.g.
 			// a 12-byte element gives 1200 bytes.
-			ElementsSize = ElementsCount * (new TElementStruct()).ElementSize(); 
+			ElementsSize = CN_ELEMENTS_IN_PAGE_COUNT * new TElementStruct().ElementSize(); 
 			
 			long fileSize = fs.Length;
-			long xr = fs.Position;
+			long pagePosition = fs.Position;
 
 			long lastPageBeginning = 0;
 			byte usedCount = 0;
@@ -61,7 +60,7 @@ namespace Raltanex.MyRepositoryData
 			 
 			// The scan trusts that every page has the size its header implies; a truncated or
 			// corrupt size desynchronises all later pages.
-			while(xr < fileSize)
+			while(pagePosition < fileSize)
 			{
 				size = internalReader.ReadInt16();
 				// Only a page with a custom section starts a group, and that section holds the
@@ -76,17 +75,17 @@ namespace Raltanex.MyRepositoryData
 					// A group name found twice in the file makes Add throw, so group names must be
 					// unique among live pages.
 					PageGroups.Add(pageGroupName, 
-						new PagesGroupInfo(){StartPagePosition = xr, LastPagePosition = lastPageBeginning, UsedChunks = usedCount}); 
+						new PagesGroupInfo(){StartPagePosition = pagePosition, LastPagePosition = lastPageBeginning, UsedChunks = usedCount}); 
 
 					// Group start page length: 11 fixed + 8 last-page position + name length +
 					// element area.
-					xr += CN_FIXED_HEADER_SIZE + CN_PAGE_POSITION_SIZE + size + ElementsSize;
+					pagePosition += CN_FIXED_HEADER_SIZE + CN_PAGE_POSITION_SIZE + size + ElementsSize;
 
 					fs.Seek(ElementsSize,  SeekOrigin.Current);
 				}
 				if (size < 0) //invalid user page, skip
 				{
-					xr += CN_FIXED_HEADER_SIZE + CN_PAGE_POSITION_SIZE + (-size) + ElementsSize;
+					pagePosition += CN_FIXED_HEADER_SIZE + CN_PAGE_POSITION_SIZE + (-size) + ElementsSize;
 					// Two bytes of the size field are already read, so they are subtracted from
 					// the skip.
 					fs.Seek(CN_FIXED_HEADER_SIZE + CN_PAGE_POSITION_SIZE + (-size) + ElementsSize - CN_CUSTOM_SECTIONSIZE_SIZE, SeekOrigin.Current);
@@ -95,7 +94,7 @@ namespace Raltanex.MyRepositoryData
 				{
 					// Continuation pages have no custom section or last-page field: 11 + element
 					// area.
-					xr += CN_FIXED_HEADER_SIZE + ElementsSize;
+					pagePosition += CN_FIXED_HEADER_SIZE + ElementsSize;
 					fs.Seek(CN_FIXED_HEADER_SIZE - CN_CUSTOM_SECTIONSIZE_SIZE + ElementsSize, SeekOrigin.Current);
 				}
 			}
@@ -187,15 +186,15 @@ namespace Raltanex.MyRepositoryData
 
 			pageGroup.UsedChunks = (byte)(usedChunks + 1);
 
-			byte mathSuc = 0;
+			byte lastPageFieldSize = 0;
 			// Only a group start page carries the extra 8-byte last-page field before its custom
 			// section.
 			if (pageLength != 0)
-				mathSuc = 8;
+				lastPageFieldSize = CN_PAGE_POSITION_SIZE;
 
 			// After the count byte, skip the optional last-page field, the custom section and the
 			// elements already stored.
-			fs.Seek(mathSuc + pageLength +
+			fs.Seek(lastPageFieldSize + pageLength +
 				(usedChunks * elementToInsert.ElementSize()), SeekOrigin.Current);
 			elementToInsert.WriteTo(internalWriter);
 
@@ -204,7 +203,7 @@ namespace Raltanex.MyRepositoryData
 			// slot for the next insert.
 			if (usedChunks + 1  == CN_ELEMENTS_IN_PAGE_COUNT)
 			{
-				long temp = pageGroup.LastPagePosition;
+				long fullPagePosition = pageGroup.LastPagePosition;
 
 				pageGroup.LastPagePosition = CreatePage(null);
 				 
@@ -214,7 +213,7 @@ namespace Raltanex.MyRepositoryData
 				internalWriter.Write(pageGroup.LastPagePosition);
 
 				// Links the full page to the new one through its next-page field at offset 2.
-				fs.Seek(temp + CN_CUSTOM_SECTIONSIZE_SIZE, SeekOrigin.Begin);
+				fs.Seek(fullPagePosition + CN_CUSTOM_SECTIONSIZE_SIZE, SeekOrigin.Begin);
 				internalWriter.Write(pageGroup.LastPagePosition);	
 			}
 
@@ -235,7 +234,7 @@ namespace Raltanex.MyRepositoryData
 
 				short pageLength = internalReader.ReadInt16(); 
 				pageStartPosition = internalReader.ReadInt64(); 
-				byte be = internalReader.ReadByte();
+				byte usedChunks = internalReader.ReadByte();
 
 				if (pageLength < 0) //iha o nevalidnu stranku 
 					return resultItems;
@@ -245,7 +244,7 @@ namespace Raltanex.MyRepositoryData
 				if (pageLength != 0 )
 					fs.Seek(CN_FIXED_HEADER_SIZE + pageLength - 3, SeekOrigin.Current);
 
-				for (int i = 0; i < be; i++)
+				for (int i = 0; i < usedChunks; i++)
 				{
 					itemToRead = new TElementStruct();
 					itemToRead.FromReader(internalReader);	
