@@ -78,8 +78,7 @@ namespace Common
             {
                 // The pages fill the whole control, tab strip included, instead of the area beside
                 // the tabs.
-                System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, this.Width, this.Height);
-                return rect;
+                return new System.Drawing.Rectangle(0, 0, this.Width, this.Height);
             }
         }
 

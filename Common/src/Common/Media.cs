@@ -224,9 +224,8 @@ namespace Common
                 // MIDDLE thumb 
                 if (isWidthGrather && image.Width > minimalSizeToMiddleThumb)
                 {
-                    // Keeps the aspect ratio: 2048x1536 becomes 1024 x (1536 / 2) = 1024x768. The
-                    // literal 1024f must equal MIDDLE_THUMB_SIZE.
-                    Size newSize = new Size(MIDDLE_THUMB_SIZE, (int)((image.Height / (image.Width / 1024f))));
+                    // Keeps the aspect ratio: 2048x1536 becomes 1024 x (1536 / 2) = 1024x768.
+                    Size newSize = new Size(MIDDLE_THUMB_SIZE, (int)((image.Height / (image.Width / (float)MIDDLE_THUMB_SIZE))));
                     using (var tmpImage = new Media().ResizeImage(newSize.Width, newSize.Height, image))
                     {
                         AddWatermark(tmpImage, waterMark);
@@ -237,7 +236,7 @@ namespace Common
 
                 if (!isWidthGrather && image.Height > minimalSizeToMiddleThumb)
                 {
-                    Size newSize = new Size((int)((image.Width / (image.Height / 1024f))), MIDDLE_THUMB_SIZE);
+                    Size newSize = new Size((int)((image.Width / (image.Height / (float)MIDDLE_THUMB_SIZE))), MIDDLE_THUMB_SIZE);
                     using (var tmpImage = new Media().ResizeImage(newSize.Width, newSize.Height, image))
                     {
                         AddWatermark(tmpImage, waterMark);
@@ -251,7 +250,7 @@ namespace Common
                 if (isWidthGrather && image.Width > SMALL_THUMB_SIZE)
                 {
                     // Same rule with 128: 640x480 becomes 128 x (480 / 5) = 128x96.
-                    Size newSize = new Size(SMALL_THUMB_SIZE, (int)((image.Height / (image.Width / 128f))));
+                    Size newSize = new Size(SMALL_THUMB_SIZE, (int)((image.Height / (image.Width / (float)SMALL_THUMB_SIZE))));
                     using (var tmpImage = new Media().ResizeImage(newSize.Width, newSize.Height, image))
                     {
                         AddWatermark(tmpImage, waterMark);
@@ -262,7 +261,7 @@ namespace Common
 
                 if (!isWidthGrather && image.Height > SMALL_THUMB_SIZE)
                 {
-                    Size newSize = new Size((int)((image.Width / (image.Height / 128f))), SMALL_THUMB_SIZE);
+                    Size newSize = new Size((int)((image.Width / (image.Height / (float)SMALL_THUMB_SIZE))), SMALL_THUMB_SIZE);
                     using (var tmpImage = new Media().ResizeImage(newSize.Width, newSize.Height, image))
                     {
                         AddWatermark(tmpImage, waterMark);
@@ -453,7 +452,7 @@ namespace Common
                         img = new Media().GetThumbFromMedia(new Uri(fileName));
                         // A threshold of 0 means any video frame gets a large thumb. Video thumbs
                         // also get the VideoRot resource drawn as a watermark.
-                        outStream = ResizeImage((Image)img, largeThumbForImage, 0, Raltanex.Common.Properties.Resources.VideoRot);
+                        outStream = ResizeImage(img, largeThumbForImage, 0, Raltanex.Common.Properties.Resources.VideoRot);
                     }
                     catch
                     {

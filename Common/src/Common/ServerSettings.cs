@@ -46,8 +46,7 @@ namespace Common
             // file that lacks a key is left as it is.
             if (!File.Exists(configFilePath))
             {
-                File.WriteAllText(configFilePath,
-                    "<?xml version=\"1.0\" encoding=\"utf-8\" ?><configuration><appSettings><add key=\"MaxSearchResults\" value=\"5000\"/><add key=\"RepositoryPath\" value=\"\"/><add key=\"ItemsInMemoryLimit\" value=\"100000\"/><add key=\"TCPPort\" value=\"10600\"/></appSettings></configuration>");
+                File.WriteAllText(configFilePath, GlobalConstants.DEFAULT_SERVER_SETTINGS_XML);
             }
 
             ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();

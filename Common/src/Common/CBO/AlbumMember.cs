@@ -172,7 +172,7 @@ namespace Common.CBO
             // Null and empty history are both written as length 0.
             if (this.historyData == null)
             {
-                writer.Write((int)0);
+                writer.Write(0);
             }
             else
             {
@@ -194,7 +194,7 @@ namespace Common.CBO
                         break;
                     case TypeCode.String:
                         if (kv.Value == null)
-                            writer.Write((String)String.Empty);
+                            writer.Write(String.Empty);
                         else
                             writer.Write(kv.Value.ToString());
                         break;

@@ -72,12 +72,12 @@ namespace Common.CBO
                 }
                     // Whole 13-byte records only: 30 bytes give 2 entries and the last 4 bytes are
                     // ignored.
-                    int cnt = historyData.Length / 13;
+                    int cnt = historyData.Length / HistoryItem.HISTORY_LENGTH;
 
                     List<HistoryItem> parsedHistory = new List<HistoryItem>();
                     for (int i = 0; i < cnt; i++)
                     {
-                        int offset = i * 13;
+                        int offset = i * HistoryItem.HISTORY_LENGTH;
                         parsedHistory.Add(new HistoryItem()
                         {
                             byte0 = historyData[offset],
@@ -101,24 +101,24 @@ namespace Common.CBO
                 {
                     // A null list throws. An empty list stores a zero-length array, which the
                     // getter reads back as null.
-                    historyData = new byte[value.Count * 13];
+                    historyData = new byte[value.Count * HistoryItem.HISTORY_LENGTH];
                     for (int i = 0; i < value.Count; i++)
                     {
                         HistoryItem his = value[i];
-                        int i13 = i * 13;
-                        historyData[i13] = his.byte0;
-                        historyData[i13 + 1] = his.byte1;
-                        historyData[i13 + 2] = his.byte2;
-                        historyData[i13 + 3] = his.byte3;
-                        historyData[i13 + 4] = his.byte4;
-                        historyData[i13 + 5] = his.byte5;
-                        historyData[i13 + 6] = his.byte6;
-                        historyData[i13 + 7] = his.byte7;
-                        historyData[i13 + 8] = his.byte8;
-                        historyData[i13 + 9] = his.byte9;
-                        historyData[i13 + 10] = his.byte10;
-                        historyData[i13 + 11] = his.byte11;
-                        historyData[i13 + 12] = his.byte12;
+                        int offset = i * HistoryItem.HISTORY_LENGTH;
+                        historyData[offset] = his.byte0;
+                        historyData[offset + 1] = his.byte1;
+                        historyData[offset + 2] = his.byte2;
+                        historyData[offset + 3] = his.byte3;
+                        historyData[offset + 4] = his.byte4;
+                        historyData[offset + 5] = his.byte5;
+                        historyData[offset + 6] = his.byte6;
+                        historyData[offset + 7] = his.byte7;
+                        historyData[offset + 8] = his.byte8;
+                        historyData[offset + 9] = his.byte9;
+                        historyData[offset + 10] = his.byte10;
+                        historyData[offset + 11] = his.byte11;
+                        historyData[offset + 12] = his.byte12;
                     }
                 }
 

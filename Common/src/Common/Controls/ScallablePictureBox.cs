@@ -170,7 +170,7 @@ namespace Common.Controls
         {
             // Needs an image already set; the box shrinks to the image only when the image is
             // smaller along its longer side, otherwise it keeps its size and is just centred.
-            Size imgSize = (Size)base.Image.Size;
+            Size imgSize = base.Image.Size;
 
             if (imgSize.Height >= base.Image.Width)
             {
@@ -233,7 +233,7 @@ namespace Common.Controls
             catch
             {
                 // if the image is corrupt or is in bad format then set a custom image.
-                base.Image = (Image)Resources.BadFormat;
+                base.Image = Resources.BadFormat;
                 this.Size = base.Image.Size;
                 this.CenterPictureBox();
                 base.OnPaint(pe);

@@ -75,9 +75,9 @@ namespace Common.Lexicon
             while (m.Success)
             {
                 string s = Utils.ArrayTools.RemoveDiacritics(m.Value.Trim().ToLower());
-                // Keys longer than 25 characters are dropped, and the dictionary keeps the first
-                // occurrence order without duplicates.
-                if (s.Length <= 25 && s != string.Empty && !keysDictionary.ContainsKey(s))
+                // Keys longer than MAX_WORD_LENGTH characters are dropped, and the dictionary keeps
+                // the first occurrence order without duplicates.
+                if (s.Length <= GlobalConstants.MAX_WORD_LENGTH && s != string.Empty && !keysDictionary.ContainsKey(s))
                 {
                     keysDictionary.Add(s, 0);
                     keysList.Add(s);
