@@ -24,7 +24,7 @@ namespace MyRepositoryNetwork
             baForSessionId[4] = (byte)(ipEndPoint.Port >> 8);
             baForSessionId[5] = (byte)ipEndPoint.Port;
             byte[] hashedBA = SHA1.Create().ComputeHash(baForSessionId);
-            byte[] result = new byte[4];
+            byte[] result = new byte[MPT_SESSION_ID_LENGTH];
             result[0] = hashedBA[0];
             result[1] = hashedBA[3];
             result[2] = hashedBA[8];

@@ -158,7 +158,7 @@ namespace MyRepositoryNetwork
             try
             {
                 networkStream.WriteByte((Byte)command);
-                networkStream.Write(MptPotocol.GetLengthOfStream(streamToSend), 0, 4);
+                networkStream.Write(MptPotocol.GetLengthOfStream(streamToSend), 0, MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR);
                 if (streamToSend != null)
                 {
                     UInt32 sendedLength = 0;
@@ -206,7 +206,7 @@ namespace MyRepositoryNetwork
                 MptCommandsEnum recievedCommand = (MptCommandsEnum)networkStream.ReadByte();
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
-                byte[] legthData = new byte[4];
+                byte[] legthData = new byte[MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR];
                 if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                    throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
@@ -264,7 +264,7 @@ namespace MyRepositoryNetwork
                 recievedCommand = (MptCommandsEnum)networkStream.ReadByte();
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
-                byte[] legthData = new byte[4];
+                byte[] legthData = new byte[MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR];
                 if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                     throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
@@ -332,7 +332,7 @@ namespace MyRepositoryNetwork
                 MptCommandsEnum recievedCommand = (MptCommandsEnum)networkStream.ReadByte();
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     throw new Exception();
-                byte[] legthData = new byte[4];
+                byte[] legthData = new byte[MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR];
                 if (!MptPotocol.ReadLengthSector(networkStream, legthData))
                     throw new System.Exception();
                 UInt32 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);

@@ -9,6 +9,7 @@ using System.IO;
 using Raltanex.Utils.Exceptions;
 using System.Net;
 using System.Collections.Specialized;
+using Common;
 using Common.CBO;
 using Raltanex.MyRepositoryNetwork.Properties;
 
@@ -116,8 +117,8 @@ namespace MyRepositoryNetwork
             {
                 userDescription =
                       ((GenericTrio<TcpClient, Thread, UserItem>)clientContainer[tcpClient]).ThirdObject.FullName;
-                if (userDescription == "LocalConfigurator26041984")
-                    userDescription = "%SERVER_CONFIGURATOR%";
+                if (userDescription == GlobalConstants.SERVER_CONFIG_USER)
+                    userDescription = GlobalConstants.LOG_CONFIG_USER;
             }
             catch { userDescription = Resources.T017; }
             userDescription = userDescription.Insert(0, "User: ");
@@ -197,7 +198,7 @@ namespace MyRepositoryNetwork
                   }
                   catch(NoticeException noticeEx)
                   {
-                    SendDataCommand(MptCommandsEnum.ServerPublicError, tcpClient, ArrayTools.BinarySerializeObject((object)noticeEx.Message));  
+                    SendDataCommand(MptCommandsEnum.ServerPublicError, tcpClient, ArrayTools.BinarySerializeObject(noticeEx.Message));  
                     if(OnDataReaded != null)
                       OnDataReaded(this, new DataReadedEventArgs(new NetDataObject(noticeEx, tcpClient)));
                   }
@@ -230,14 +231,13 @@ namespace MyRepositoryNetwork
             NetworkStream netStream;
             byte[] legthData;
             UInt32 recievedDataLength;
-            string sss;
             try
             {
                 netStream = tcpClient.GetStream();
                 recievedCommand = (MptCommandsEnum)netStream.ReadByte();
                 if (recievedCommand == (MptCommandsEnum)(-1))
                     return null;
-                legthData = new byte[4];
+                legthData = new byte[MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR];
                 if (!MptPotocol.ReadLengthSector(netStream, legthData))
                     throw new Exception(Resources.T003);
                 recievedDataLength = MptPotocol.GeUInt32FromArray(legthData);
@@ -262,7 +262,7 @@ namespace MyRepositoryNetwork
                 }
                 retVal = new NetDataObject(recievedCommand, byteResult, tcpClient);
                 byteResult = null;//throw data to garbage
-                if (recievedDataLength > 1024*1024)
+                if (recievedDataLength > GlobalConstants.MEM_RELEASE_ON)
                    GC.Collect();
 
             }
@@ -272,8 +272,7 @@ namespace MyRepositoryNetwork
             }
             catch (Exception ex)
             {
-                sss = Resources.T003;
-                throw new Exception(sss, ex);
+                throw new Exception(Resources.T003, ex);
             }
             return retVal;
         }
@@ -287,7 +286,7 @@ namespace MyRepositoryNetwork
             {
                 if(tcpClient.GetStream().ReadByte() != (int)MptCommandsEnum.SendFile)
                     throw new Exception(Resources.T014);
-                byte [] recievedDataLength = new byte[4];
+                byte [] recievedDataLength = new byte[MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR];
 
                 if (!MptPotocol.ReadLengthSector(tcpClient.GetStream(), recievedDataLength))
                     throw new Exception(Resources.T014);
@@ -385,7 +384,7 @@ namespace MyRepositoryNetwork
             try
             {
                 recipient.GetStream().WriteByte((Byte)command);
-                recipient.GetStream().Write(MptPotocol.GetLengthOfStream(streamToSend), 0, 4);
+                recipient.GetStream().Write(MptPotocol.GetLengthOfStream(streamToSend), 0, MptPotocol.MPT_LENGTH_OF_LENGTHSECTOR);
                 if (streamToSend != null)
                 {
                     UInt32 sendedLength = 0;
@@ -440,9 +439,9 @@ namespace MyRepositoryNetwork
                             new GenericDuoCBO<uint, byte>(this.repositoryIdentity, this.serverVersion)));
 
                    if (OnDataReaded != null)
-                       if (Thread.CurrentPrincipal.Identity.Name == "LocalConfigurator26041984")
+                       if (Thread.CurrentPrincipal.Identity.Name == GlobalConstants.SERVER_CONFIG_USER)
                            OnDataReaded(this, new DataReadedEventArgs(
-                                                new NetDataObject(Resources.T015 + "User: %SERVER_CONFIGURATOR%", tcpClient,false)));
+                                                new NetDataObject(Resources.T015 + "User: " + GlobalConstants.LOG_CONFIG_USER, tcpClient,false)));
                        else
                           OnDataReaded(this, new DataReadedEventArgs(
                                                 new NetDataObject(Resources.T015 + "User: " + Thread.CurrentPrincipal.Identity.Name, tcpClient,false)));
