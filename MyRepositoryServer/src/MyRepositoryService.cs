@@ -17,10 +17,10 @@ namespace MyRepositoryServer
         private System.Diagnostics.EventLog log;
         private ServerSettings settings;
         /// <summary>
-        /// Interval is in milliseconds: 10 * 60 * 1000 = 600000, so the database is saved every ten
-        /// minutes while the timer runs.
+        /// Interval is in milliseconds: 600000, so the database is saved every ten minutes while
+        /// the timer runs.
         /// </summary>
-        private System.Timers.Timer timer = new System.Timers.Timer(10 * 60 * 1000);
+        private System.Timers.Timer timer = new System.Timers.Timer(GlobalConstants.SERVER_SAVETODISK_PERIOD);
 
         public MyRepositoryService()
         {
@@ -42,16 +42,16 @@ namespace MyRepositoryServer
         {
             try
             {
-                if (!System.Diagnostics.EventLog.SourceExists("MRServer 1.0"))
+                if (!System.Diagnostics.EventLog.SourceExists(GlobalConstants.LOG_SOURCE))
                 {
-                    System.Diagnostics.EventLog.CreateEventSource("MRServer 1.0", "MyRepository");
+                    System.Diagnostics.EventLog.CreateEventSource(GlobalConstants.LOG_SOURCE, GlobalConstants.LOG_NAME);
                     // A newly created event source may not be usable at once, so startup waits
                     // before opening the log.
                     Thread.Sleep(3000); // dar unos instantes al sistema para que libere el lock del log!?
                 }
-                log = new System.Diagnostics.EventLog("MyRepository", ".", "MRServer 1.0");
+                log = new System.Diagnostics.EventLog(GlobalConstants.LOG_NAME, ".", GlobalConstants.LOG_SOURCE);
 
-                string settingsFilePath = ServiceDirectory + "\\MyRepositoryServer.config";
+                string settingsFilePath = ServiceDirectory + GlobalConstants.SERVER_CONFIG_FILE;
                 if (!File.Exists(settingsFilePath))
                 {
                     ExceptionUtils.WriteEntryToLog(log, String.Format(Resources.T041, settingsFilePath), System.Diagnostics.EventLogEntryType.Error);
@@ -67,7 +67,7 @@ namespace MyRepositoryServer
                     // An empty or nonexistent repository path is replaced by a shared
                     // application-data folder and written back to the settings, so later starts
                     // reuse it.
-                    this.settings.RepositoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "MyRepository\\");
+                    this.settings.RepositoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), GlobalConstants.DEFAULT_DATA_FOLDER);
                     this.settings.Save();
 
                     DirectoryInfo di = new DirectoryInfo(this.settings.RepositoryPath);
@@ -80,7 +80,7 @@ namespace MyRepositoryServer
 
                 serverLogic = new Raltanex.MyRepositoryServerLogic.ServerLogic(log);
 
-                serverLogic.StartService(this.settings.RepositoryPath, this.settings.TCPPort, this.settings.ItemsInMemoryLimit, this.settings.MaxSearchResults, Path.Combine(this.ServiceDirectory, "ServerPlugins"));
+                serverLogic.StartService(this.settings.RepositoryPath, this.settings.TCPPort, this.settings.ItemsInMemoryLimit, this.settings.MaxSearchResults, Path.Combine(this.ServiceDirectory, GlobalConstants.SERVER_PLUGINS_FOLDER));
                 ExceptionUtils.WriteEntryToLog(log, Resources.T037+" CurrentCulture: "+Thread.CurrentThread.CurrentCulture.ToString()+" CurrentUICulture: "+Thread.CurrentThread.CurrentUICulture.ToString(), EventLogEntryType.Information);
                 // The timer starts last so a save can never run before the server has started.
                 this.timer.Start();

@@ -78,8 +78,8 @@ namespace MyRepositoryServerConfig
         {
             this.serverSettings = serverSettings;
             InitializeComponent();
-            eventLog.Source = "MRServer 1.0";
-            eventLog.Log = "MyRepository";
+            eventLog.Source = GlobalConstants.LOG_SOURCE;
+            eventLog.Log = GlobalConstants.LOG_NAME;
         }
 
         private void MainServerForm_Load(object sender, EventArgs e)
@@ -116,7 +116,7 @@ namespace MyRepositoryServerConfig
                 itemsInMemoryLimitValue = 100000;
             }
 
-            numItemsInMemoryLimit.Value = (decimal)itemsInMemoryLimitValue;
+            numItemsInMemoryLimit.Value = itemsInMemoryLimitValue;
 
             //Getting MaxSearchResults value and a proper value of it
             // Falling back to the default value if it is out of the numericupdown range
@@ -126,7 +126,7 @@ namespace MyRepositoryServerConfig
                 maxSearchResults = 5000;
             }
 
-            numMaxSearchResults.Value = (decimal)maxSearchResults;
+            numMaxSearchResults.Value = maxSearchResults;
 
             txbDataFolder.Text = serverSettings.RepositoryPath;
 
@@ -150,9 +150,9 @@ namespace MyRepositoryServerConfig
             }
 
             netClient = new TcpNetClient(remoteIpAddress, port);
-            UserItem user = new UserItem("LocalConfigurator26041984");
+            UserItem user = new UserItem(GlobalConstants.SERVER_CONFIG_USER);
             user.PasswordAsHash = System.Security.Cryptography.SHA1.Create().ComputeHash(new byte[] { });
-            GenericDuoCBO<uint, byte> welcomeMessage = netClient.Connect(user, 90000);
+            GenericDuoCBO<uint, byte> welcomeMessage = netClient.Connect(user, GlobalConstants.CLIENT_RECEIVE_TIMEOUT);
             txbRepositoryID.Text = welcomeMessage.FirstObject.ToString();
             ReloadUsers();
 
@@ -264,8 +264,7 @@ namespace MyRepositoryServerConfig
         private void ReloadUsers()
         {
             netClient.SendCommand(MptCommandsEnum.GetUsers);
-            byte[] dico = netClient.Receive().ByteData;
-            System.Collections.Specialized.OrderedDictionary users = (OrderedDictionary)ArrayTools.BinaryDeserializeObject(dico);
+            OrderedDictionary users = (OrderedDictionary)ArrayTools.BinaryDeserializeObject(netClient.Receive().ByteData);
             listBoxUsers.DataSource = new ArrayList(users.Values);
             listBoxUsers.DisplayMember = "Identity.Name";
         }
@@ -572,10 +571,10 @@ namespace MyRepositoryServerConfig
 
         private void linkLabelLicence_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string licencePath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), string.Format("Licence{0}.txt", Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName));
+            string licencePath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), string.Format(GlobalConstants.LICENCE_FILE, Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName));
             if (!File.Exists(licencePath))
             {
-                Process.Start(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), string.Format("Licence{0}.txt", "")));
+                Process.Start(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), string.Format(GlobalConstants.LICENCE_FILE, "")));
             }
             else
             {
