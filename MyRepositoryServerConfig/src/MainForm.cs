@@ -151,7 +151,7 @@ namespace MyRepositoryServerConfig
 
             netClient = new TcpNetClient(remoteIpAddress, port);
             UserItem user = new UserItem(GlobalConstants.SERVER_CONFIG_USER);
-            user.PasswordAsHash = System.Security.Cryptography.SHA1.Create().ComputeHash(new byte[] { });
+            user.PasswordAsHash = ServerDataContainer.EmptyPasswordHash;
             GenericDuoCBO<uint, byte> welcomeMessage = netClient.Connect(user, GlobalConstants.CLIENT_RECEIVE_TIMEOUT);
             txbRepositoryID.Text = welcomeMessage.FirstObject.ToString();
             ReloadUsers();
